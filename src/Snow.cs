@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class Snow : MonoBehaviour {
+	public GameObject Blizzard;
+	public GameObject FastSnow;
+	public GameObject FluffySnow;
+	
+	/// <summary>
+	/// All effects start off; each button leaves exactly one on, and Close turns all off.
+	/// </summary>
+	void Start(){
+		Blizzard.SetActiveRecursively(false);
+		FastSnow.SetActiveRecursively(false);
+		FluffySnow.SetActiveRecursively(false);
+	}
+	
+	void OnGUI(){
+		if(GUILayout.Button("Blizzard")){
+			Blizzard.SetActiveRecursively(true);
+			FastSnow.SetActiveRecursively(false);
+			FluffySnow.SetActiveRecursively(false);
+		}
+		
+		if(GUILayout.Button("FastSnow")){
+			FastSnow.SetActiveRecursively(true);
+			Blizzard.SetActiveRecursively(false);
+			FluffySnow.SetActiveRecursively(false);
+		}
+		
+		if(GUILayout.Button("FluffySnow")){
+			FluffySnow.SetActiveRecursively(true);
+			Blizzard.SetActiveRecursively(false);
+			FastSnow.SetActiveRecursively(false);
+		}
+		
+		if(GUILayout.Button("Close")){
+			Blizzard.SetActiveRecursively(false);
+			FastSnow.SetActiveRecursively(false);
+			FluffySnow.SetActiveRecursively(false);
+		}
+	}
+}
