@@ -51,8 +51,7 @@ public class Cover : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Tracks open state locally; closing through OnCloseSetting leaves the flag true, so the next
-	/// press hides again.
+	/// Tracks open state locally; OnCloseSetting clears it too.
 	/// </summary>
 	public void OnSetting()
 	{
@@ -69,6 +68,7 @@ public class Cover : MonoBehaviour {
 
 	public void OnCloseSetting()
 	{
+		isSettingOpen = false;
 		UITween.HideTween("Setting");
 	}
 

@@ -37,15 +37,15 @@ public class InGameMission : MonoBehaviour {
     }
 
     /// <summary>
-    /// The index is 1-based into missionInfos, but the label shows index - 1.
+    /// The index is 1-based into missionInfos, and the label shows it as TASK1 to TASK3.
     /// </summary>
     public string FailInfo(int index)
     {
-        return "TASK" + (index-1).ToString()+" "+missionInfos[index - 1]; 
+        return "TASK" + index.ToString()+" "+missionInfos[index - 1]; 
     }
     public string SucceedInfo(int index)
     {
-        return "TASK" + (index - 1).ToString()+" "+missionInfos[index - 1];
+        return "TASK" + index.ToString()+" "+missionInfos[index - 1];
     }
     public void OpenStar(int index)
     {
