@@ -19,6 +19,7 @@ public abstract class HostTest : IDisposable
     protected HostTest()
     {
         EngineHost.Log = line => output.WriteLine(line);
+        EngineHost.Reset(prefs);
         MasterAudio.StopEverything();
         SDKManager.Instance().TestSetAdReady(false);
         SDKManager.Instance().TestSetPurchasesPaid(false);
