@@ -4,12 +4,14 @@ using UnityEngine;
 
 /// <summary>
 /// The daily bonus panel. On a day whose bonus is not taken it marks the days already taken,
-/// plays today's item (which credits its coins) and records today; after the last item the
-/// round starts again at the first. Saved in PlayerPrefs: DailyBonusDay (yyyyMMdd of the last
-/// day taken) and DailyBonusCount (items taken in the current round).
+/// plays today's item (which credits its coins one second later) and records today with that
+/// credit, so leaving sooner keeps the bonus; after the last item the round starts again at the
+/// first. Saved in PlayerPrefs: DailyBonusDay (yyyyMMdd of the last day taken) and
+/// DailyBonusCount (items taken in the current round).
 /// </summary>
 public class DailyBonusCtrl : MonoBehaviour {
 	public List<DayItem> items = new List<DayItem> ();
+	int taken;
 
 	static string Today () {
 		return DateTime.Now.ToString ("yyyyMMdd");
@@ -20,17 +22,22 @@ public class DailyBonusCtrl : MonoBehaviour {
 	}
 
 	void Start () {
-		int taken = PlayerPrefs.GetInt ("DailyBonusCount", 0);
+		taken = PlayerPrefs.GetInt ("DailyBonusCount", 0);
 		if (!IsGot ()) {
 			// A finished round starts again at the first item.
 			taken %= items.Count;
 			items [taken].ShowAnimate ();
-			PlayerPrefs.SetInt ("DailyBonusCount", taken + 1);
-			PlayerPrefs.SetString ("DailyBonusDay", Today ());
+			// The same delay as DayItem's credit.
+			Invoke ("Record", 1);
 		}
 		for (int i = 0; i < taken && i < items.Count; i++) {
 			items [i].SetToHasGet ();
 		}
+	}
+
+	void Record () {
+		PlayerPrefs.SetInt ("DailyBonusCount", taken + 1);
+		PlayerPrefs.SetString ("DailyBonusDay", Today ());
 	}
 
 	public void Close () {

@@ -8,7 +8,7 @@ public class SetDontCastShadow : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-        Renderer[] renders = transform.GetComponentsInChildren<Renderer>();
+        Renderer[] renders = transform.GetComponentsInChildren<Renderer>(true);
         for (int i = 0; i < renders.Length; i++)
         {
             renders[i].shadowCastingMode = ShadowCastingMode.Off;

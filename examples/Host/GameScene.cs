@@ -278,7 +278,7 @@ public static class GameScene
         Animator animator = player.AddComponent<Animator>();
         Put<Player>(player, p => p.animator = animator);
         GameObject shadows = Build.Make("SetDontCastShadow", truck);
-        for (int i = 1; i <= 2; i++) Build.Make("mesh" + i, shadows.transform).AddComponent<MeshRenderer>();
+        for (int i = 1; i <= 3; i++) Build.Make("mesh" + i, shadows.transform).AddComponent<MeshRenderer>().gameObject.SetActive(i < 3);
         shadows.AddComponent<SetDontCastShadow>();
         Trigger<OutSideTriger>();
         Trigger<triggrttrrtrt>();

@@ -227,7 +227,7 @@ public class InGameTests : HostTest
     public void Job26_NoShadowsLeavesPrefabOutSidePostedTriggerLogged()
     {
         Start("ingame");
-        Assert.All(Find("SetDontCastShadow").GetComponentsInChildren<Renderer>(), r => Assert.Equal(ShadowCastingMode.Off, r.shadowCastingMode));
+        Assert.All(Find("SetDontCastShadow").GetComponentsInChildren<Renderer>(true), r => Assert.Equal(ShadowCastingMode.Off, r.shadowCastingMode));
         Assert.Null(Find("SetParent").transform.parent);
         OutSideEar ear = Find("Player").AddComponent<OutSideEar>();
         NotificationCenter.DefaultCenter.AddObserver(ear, "OutSide");

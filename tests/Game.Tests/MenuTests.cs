@@ -309,8 +309,10 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void DailyBonus_TodaysItemCreditsOnceAndTakenDaysShowTaken()
+    public void DailyBonus_TodaysItemCreditsOnceKeptOnEarlyExitAndTakenDaysShowTaken()
     {
+        Start("Garage");
+        Run("wait 0.2", "click Play");
         Start("Garage");
         Run("wait 1.2");
         Assert.Equal("TODAY", Get<DayItem>("Day1").day.text);
