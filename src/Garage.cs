@@ -253,21 +253,25 @@ public class Garage : SDKComponent {
 		UITween.HideTween ("PaintBanner");
 		UITween.HideTween ("WheelBanner");
 		UITween.ShowTween ("UpgradeButton");
+		UITween.HideTween ("BoardBanner");
 	}
 	public void PaintClick(){
 		UITween.ShowTween ("PaintBanner");
 		UITween.HideTween ("WheelBanner");
 		UITween.HideTween ("UpgradeButton");
+		UITween.HideTween ("BoardBanner");
 	}
 	public void WheelClick(){
 		UITween.HideTween ("PaintBanner");
 		UITween.ShowTween ("WheelBanner");
 		UITween.HideTween ("UpgradeButton");
+		UITween.HideTween ("BoardBanner");
 	}
 	public void BoardClick(){
 		UITween.HideTween ("PaintBanner");
 		UITween.HideTween ("WheelBanner");
 		UITween.ShowTween ("BoardBanner");
+		UITween.HideTween ("UpgradeButton");
 		GameObject.Find ("BoardButton").GetComponent<Image> ().color = Color.white;
 		GameObject.Find ("PaintButton").GetComponent<Image> ().color =new Color(0.5f,0.5f,0.5f);
 		GameObject.Find ("WheelButton").GetComponent<Image> ().color =new Color(0.5f,0.5f,0.5f);

@@ -39,10 +39,10 @@ public class PPSystem : MonoBehaviour
         if (PlayerPrefs.GetInt("PPSystemFristTimeInit", 0) == 0)
         {
             PlayerPrefs.SetInt("PPSystemFristTimeInit", 1);
-            // Times are counted in seconds as day of year times 86400 plus the time of day. The
-            // count is not tied to the year, so it falls back when a new year starts.
-            PlayerPrefs.SetString("PPSystem_lastRemainTime_AddPP", (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds + onePPAddTime).ToString());
-            PlayerPrefs.SetString("PPSystem_lastRemainTime_FullPP", (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds + fullPPKeepTime).ToString());
+            // Times are counted in seconds since DateTime.MinValue, so the count goes on across a
+            // new year.
+            PlayerPrefs.SetString("PPSystem_lastRemainTime_AddPP", ((DateTime.Now - DateTime.MinValue).TotalSeconds + onePPAddTime).ToString());
+            PlayerPrefs.SetString("PPSystem_lastRemainTime_FullPP", ((DateTime.Now - DateTime.MinValue).TotalSeconds + fullPPKeepTime).ToString());
         }
 
         // The settings saved in user data override the defaults in the inspector.
@@ -63,7 +63,7 @@ public class PPSystem : MonoBehaviour
     {
         // nowTime is the number of seconds left until the next point. It is negative when that
         // deadline has already passed.
-        nowTime = (float)(lastTime_AddPP - (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds));
+        nowTime = (float)(lastTime_AddPP - (DateTime.Now - DateTime.MinValue).TotalSeconds);
 
         if (nowTime <= 0)
         {
@@ -71,7 +71,7 @@ public class PPSystem : MonoBehaviour
             // interval adds 2 + 1 = 3 points, which AddPP caps at maxPP.
             AddPP(Mathf.Abs((int)(nowTime / onePPAddTime)) + 1);
             // The next deadline starts from now, so any leftover part of an interval is dropped.
-            PlayerPrefs.SetString("PPSystem_lastRemainTime_AddPP", (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds + onePPAddTime).ToString());
+            PlayerPrefs.SetString("PPSystem_lastRemainTime_AddPP", ((DateTime.Now - DateTime.MinValue).TotalSeconds + onePPAddTime).ToString());
             lastTime_AddPP = double.Parse(PlayerPrefs.GetString("PPSystem_lastRemainTime_AddPP"));
         }
 
@@ -79,7 +79,7 @@ public class PPSystem : MonoBehaviour
         // back after a restart.
         if (isFullPPMode)
         {
-            fullnowTime = (float)(lastTime_FullAddPP - (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds));
+            fullnowTime = (float)(lastTime_FullAddPP - (DateTime.Now - DateTime.MinValue).TotalSeconds);
             if (fullnowTime <= 0)
             {
                 isFullPPMode = false;
@@ -96,7 +96,7 @@ public class PPSystem : MonoBehaviour
         isFullPPMode = true;
         nowPP = maxPP;
         SaveData();
-        PlayerPrefs.SetString("PPSystem_lastRemainTime_FullPP", (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds + fullPPKeepTime).ToString());
+        PlayerPrefs.SetString("PPSystem_lastRemainTime_FullPP", ((DateTime.Now - DateTime.MinValue).TotalSeconds + fullPPKeepTime).ToString());
         lastTime_FullAddPP = double.Parse(PlayerPrefs.GetString("PPSystem_lastRemainTime_FullPP"));
         PlayerPrefs.SetInt("PPSystem_IsFullMode", 1);
     }

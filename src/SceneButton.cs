@@ -96,7 +96,7 @@ public class SceneButton : SDKComponent
 
     /// <summary>
     /// Tapping the selected map again loads the garage, but only when it is unlocked. Any tap also
-    /// selects the map.
+    /// selects the map; another map starts at its first level, as levels are numbered within a map.
     /// </summary>
     public void OnClick()
     {
@@ -107,6 +107,8 @@ public class SceneButton : SDKComponent
                 Loading.LoadScene("Garage", "Loading");
             }
         }
+        if (Main.Sington().GetUserData().nowScene != data.Key)
+            Main.Sington().GetUserData().nowlevel = 1;
         Main.Sington().GetUserData().nowScene = data.Key;
         NotificationCenter.DefaultCenter.PostNotification(this, "FreashSceneChoose");
     }

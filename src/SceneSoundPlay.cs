@@ -7,8 +7,8 @@ using DarkTonic.MasterAudio;
 /// </summary>
 public class SceneSoundPlay : MonoBehaviour {
     public string soundName = "Water_OceanLoop";
-	// Use this for initialization
-	void Start () {
+	// Plays each time the object is enabled, so it sounds again after OnDisable stopped it.
+	void OnEnable () {
         MasterAudio.PlaySound(soundName);
 	}
 

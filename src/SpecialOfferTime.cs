@@ -12,8 +12,7 @@ public class SpecialOfferTime : MonoBehaviour {
 	private string SpecialOfferShowFlag = "SpecialOfferShowFlag";
 
 	/// <summary>
-	/// Times are seconds counted as day of year times 86400 plus time of day, so they reset at the
-	/// new year.
+	/// Times are seconds counted since DateTime.MinValue, so they go on across a new year.
 	/// </summary>
 	double _lastRemainTime;
 	double futureTime_24Hour;
@@ -33,8 +32,8 @@ public class SpecialOfferTime : MonoBehaviour {
 		{
 			PlayerPrefs.SetInt("fristStart_SpecialOffer",1);
 			PlayerPrefs.SetInt(SpecialOfferShowFlag,0);
-			PlayerPrefs.SetString(lastRemainTime, (System.DateTime.Now.DayOfYear*86400 + System.DateTime.Now.TimeOfDay.TotalSeconds + waitTime).ToString());
-			PlayerPrefs.SetString(futureTime_30min, (System.DateTime.Now.DayOfYear*86400 + System.DateTime.Now.TimeOfDay.TotalSeconds + showTime).ToString());
+			PlayerPrefs.SetString(lastRemainTime, ((System.DateTime.Now - System.DateTime.MinValue).TotalSeconds + waitTime).ToString());
+			PlayerPrefs.SetString(futureTime_30min, ((System.DateTime.Now - System.DateTime.MinValue).TotalSeconds + showTime).ToString());
 		}
 
 		// Parses with the current culture, as it was written with ToString.
@@ -48,7 +47,7 @@ public class SpecialOfferTime : MonoBehaviour {
 			hideSpecialOffer();
 
 			// While hidden, counts down to the next showing.
-			float remainTime = (float)(_lastRemainTime - (System.DateTime.Now.DayOfYear*86400 + System.DateTime.Now.TimeOfDay.TotalSeconds));
+			float remainTime = (float)(_lastRemainTime - (System.DateTime.Now - System.DateTime.MinValue).TotalSeconds);
 
 			if(remainShowTime != null)
 				SetTime(remainShowTime,remainTime);
@@ -59,17 +58,17 @@ public class SpecialOfferTime : MonoBehaviour {
 				PlayerPrefs.SetInt(SpecialOfferShowFlag,1);
 				// The next hidden countdown ends after this showing plus the wait, so 1800 plus
 				// 3600 means 5400 seconds from now.
-				PlayerPrefs.SetString(lastRemainTime, (System.DateTime.Now.DayOfYear*86400 + System.DateTime.Now.TimeOfDay.TotalSeconds + showTime + waitTime).ToString());
+				PlayerPrefs.SetString(lastRemainTime, ((System.DateTime.Now - System.DateTime.MinValue).TotalSeconds + showTime + waitTime).ToString());
 				_lastRemainTime = double.Parse(PlayerPrefs.GetString(lastRemainTime));
 				// Showing window ends showTime seconds from now.
-				PlayerPrefs.SetString(futureTime_30min, (System.DateTime.Now.DayOfYear*86400 + System.DateTime.Now.TimeOfDay.TotalSeconds + showTime).ToString());
+				PlayerPrefs.SetString(futureTime_30min, ((System.DateTime.Now - System.DateTime.MinValue).TotalSeconds + showTime).ToString());
 
 			}
 
 		}else{
 			showSpecialOffer();
 			// While shown, counts down the showing window and hides when it runs out.
-			float remainTime = (float)(double.Parse(PlayerPrefs.GetString(futureTime_30min)) - (System.DateTime.Now.DayOfYear*86400 + System.DateTime.Now.TimeOfDay.TotalSeconds));
+			float remainTime = (float)(double.Parse(PlayerPrefs.GetString(futureTime_30min)) - (System.DateTime.Now - System.DateTime.MinValue).TotalSeconds);
 
 			SetTime(this.remainTime,remainTime);
 			SetTime(this.remainTime2,remainTime);

@@ -1,3 +1,4 @@
+using System;
 using GameDataEditor;
 using UnityEngine;
 using UnityEngine.UI;
@@ -44,6 +45,12 @@ public class MenuRules : MenuTest
         Assert.Equal(5, User.gamePP);
         Assert.StartsWith("01:59", Get<Text>("needTimeText").text);
         PlayerPrefs.SetString("PPSystem_lastRemainTime_AddPP", Clock(-3000));
+        Start("Garage");
+        Run("wait 0.1");
+        Assert.Equal(10, User.gamePP);
+        User.gamePP = 2;
+        DateTime lastNewYearsEve = new DateTime(DateTime.Now.Year - 1, 12, 31, 23, 0, 0);
+        PlayerPrefs.SetString("PPSystem_lastRemainTime_AddPP", Clock((lastNewYearsEve - DateTime.Now).TotalSeconds));
         Start("Garage");
         Run("wait 0.1");
         Assert.Equal(10, User.gamePP);

@@ -27,8 +27,8 @@ public abstract class MenuTest : HostTest
     /// <summary>A saved deadline value as PPSystem and SpecialOfferTime write them, seconds from now.</summary>
     protected static string Clock(double seconds)
     {
-        DateTime now = DateTime.Now;
-        return (now.DayOfYear * 86400 + now.TimeOfDay.TotalSeconds + seconds).ToString();
+        DateTime at = DateTime.Now.AddSeconds(seconds);
+        return (at - DateTime.MinValue).TotalSeconds.ToString();
     }
 
     /// <summary>Opens Garage with today's bonus already taken and the given coins.</summary>
@@ -160,6 +160,12 @@ public class MenuTests : MenuTest
         Assert.Equal("Cloudy", Get<Image>("weatherImage").sprite.name);
         Run("click Close", "wait 0.4");
         Assert.False(Shown("TaskPanel"));
+        User.nowlevel = 4;
+        Run("click Map#2");
+        Start("LevelSelect");
+        Run("wait 0.1");
+        Assert.Equal(1, User.nowlevel);
+        Assert.True(Levels[0].choosedImage.activeSelf);
         Run("click Play", "wait 1");
         Assert.Equal("Garage", Scene);
         Start("LevelSelect");
